@@ -26,8 +26,8 @@ public class EnemyScript : MonoBehaviour {
 	public void TakeHitByTomato() {
 		life -= tomatoHit;
 		// The hit that brings life down to tomatoHit or below counts as the death, so with 1.0
-		// start and 0.2 per hit the fourth hit (life 0.2, allowing for float error) reports it;
-		// dead keeps later hits from reporting again.
+		// start and 0.2 per hit the fifth hit (life about 0) reports it: after four, float error
+		// leaves life just above tomatoHit; dead keeps later hits from reporting again.
 		if (life <= tomatoHit && !dead) {
 			dead = true;
 			TellGameControllerIamDead();
@@ -41,6 +41,7 @@ public class EnemyScript : MonoBehaviour {
 	private void OnTriggerEnter2D(Collider2D other) {
 		if (other.gameObject.CompareTag("Player")) {
 			playerInRange = true;
+			playerPosition = other.gameObject.transform.position;
 			// Stop any running loop before starting another so re-entering never leaves two throw
 			// loops at once.
 			if (throwCoroutine != null) {
@@ -69,8 +70,8 @@ public class EnemyScript : MonoBehaviour {
 	// throw tomato after some time
 	private IEnumerator ThrowTomatoAtPlayer() {
 		Debug.Log("Coroutine started");
-		// The loop ends on exit or death; playerPosition is refreshed by OnTriggerStay2D, so the
-		// first throw may aim at the last known position.
+		// The loop ends on exit or death; playerPosition is taken on entry and refreshed by
+		// OnTriggerStay2D.
 		while (playerInRange && !dead) {
 			throwTomatoScript.ThrowTomatoAtPosition(playerPosition);
 			yield return new WaitForSeconds(tomatoThrowWait);

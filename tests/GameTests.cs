@@ -56,6 +56,14 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void FirstThrowAimsAtTheEnteringPlayer() {
+		var s = Play("4.1", "0.02 Jump", "2 Horizontal=1", "0.3");
+		Assert.Contains("player (0.63,0.00)", s[2]);
+		// From (2.80,2.00), 1.2 units along (0.63 - 3, 0 - 2): toward the player, not the origin.
+		Assert.Contains("tomato (1.88,1.23)", s[3]);
+	}
+
+	[Fact]
 	public void TomatoesSmashOnEnemiesAndVanishOnBackgroundOrAfterTwoSeconds() {
 		var s = Play("4.1", "0.02 Jump", "0.1 Fire1 mouse=0,300", "0.4", "0.1 Fire1 mouse=100,600", "1.8", "0.2",
 			"1 Horizontal=1", "3", "0.1 Fire1 mouse=580,420", "0.9", "0.5");

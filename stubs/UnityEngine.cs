@@ -216,11 +216,12 @@ namespace UnityEngine {
 			Tick("FixedUpdate");
 			Physics();
 			Tick("Update");
+			float due = Time + 1e-4f;
 			foreach (var c in Coroutines.ToList()) {
-				if (Coroutines.Contains(c) && c.at <= Time + 1e-4f) c.Next();
+				if (Coroutines.Contains(c) && c.at <= due) c.Next();
 			}
 			foreach (var d in Destroys.ToList()) {
-				if (d.at > Time + 1e-4f) continue;
+				if (d.at > due) continue;
 				Destroys.Remove(d);
 				Objects.Remove(d.obj);
 				Coroutines.RemoveAll(c => c.owner.gameObject == d.obj);

@@ -11,9 +11,8 @@ public class Tomato : MonoBehaviour {
 	}
 
 	private void OnTriggerEnter2D(Collider2D other) {
-		// A tomato thrown by an enemy overlaps its thrower only if its spawn point lies inside
-		// that enemy's collider.
-		if (other.gameObject.CompareTag("Enemy")) {
+		// Only an enemy's body counts, not its range trigger that a thrown tomato spawns inside.
+		if (other.gameObject.CompareTag("Enemy") && !other.isTrigger) {
 			GameObject enemy = other.gameObject;
 			enemy.GetComponent<EnemyScript>().TakeHitByTomato();
 			// remove tomato
@@ -28,10 +27,11 @@ public class Tomato : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Hidden instead of destroyed at once so the sound can finish; the collider stays active
+	/// Hidden instead of destroyed at once so the sound can finish; the collider is off
 	/// meanwhile.
 	/// </summary>
 	private void SmashMe() {
+		GetComponent<Collider2D>().enabled = false;
 		// disable sprite
 		rend.enabled = false;
 		// play sound

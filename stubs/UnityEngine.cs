@@ -133,7 +133,7 @@ namespace UnityEngine {
 		public void AddForce(Vector2 f) => force = force + f;
 	}
 
-	public class Collider2D : Component { public bool isTrigger; }
+	public class Collider2D : Behaviour { public bool isTrigger; }
 
 	public class CircleCollider2D : Collider2D { public float radius; }
 
@@ -235,10 +235,10 @@ namespace UnityEngine {
 				rb.force = Vector2.zero;
 				rb.transform.position = (Vector2)rb.transform.position + rb.velocity * dt;
 			}
-			var colliders = Objects.SelectMany(o => o.components.OfType<CircleCollider2D>()).ToList();
+			var colliders = Objects.SelectMany(o => o.components.OfType<CircleCollider2D>()).Where(c => c.enabled).ToList();
 			HashSet<(Collider2D, Collider2D)> now = new();
 			foreach (var a in colliders.Where(c => c.isTrigger)) {
-				foreach (var b in colliders.Where(c => !c.isTrigger && c.gameObject != a.gameObject)) {
+				foreach (var b in colliders.Where(c => (!c.isTrigger || colliders.IndexOf(c) > colliders.IndexOf(a)) && c.gameObject != a.gameObject)) {
 					float dx = a.transform.position.x - b.transform.position.x, dy = a.transform.position.y - b.transform.position.y;
 					if (dx * dx + dy * dy >= (a.radius + b.radius) * (a.radius + b.radius)) continue;
 					now.Add((a, b));

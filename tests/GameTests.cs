@@ -51,6 +51,7 @@ public class GameTests {
 		var s = Play("4.1", "0.02 Jump", "2 Horizontal=1", "0.48", "0.02", "4 Horizontal=-1", "2.1");
 		Assert.Contains("tomato (2.80,2.00)", s[2]);
 		Assert.DoesNotContain("tomato (2.80,2.00)", s[3]);
+		Assert.Contains("(3.00,2.00) life 1.00", s[3]);
 		Assert.Contains("tomato (2.80,2.00)", s[4]);
 		Assert.DoesNotContain("tomato", s[6]);
 	}

@@ -121,10 +121,7 @@ namespace UnityEngine {
 
 	public class Material { public Color color = Color.white; }
 
-	public class Renderer : Component {
-		public bool enabled = true;
-		public Material material = new();
-	}
+	public class Renderer : Behaviour { public Material material = new(); }
 
 	public class Rigidbody2D : Component {
 		public Vector2 velocity;
@@ -237,8 +234,9 @@ namespace UnityEngine {
 			}
 			var colliders = Objects.SelectMany(o => o.components.OfType<CircleCollider2D>()).Where(c => c.enabled).ToList();
 			HashSet<(Collider2D, Collider2D)> now = new();
-			foreach (var a in colliders.Where(c => c.isTrigger)) {
-				foreach (var b in colliders.Where(c => (!c.isTrigger || colliders.IndexOf(c) > colliders.IndexOf(a)) && c.gameObject != a.gameObject)) {
+			for (int i = 0; i < colliders.Count; i++) {
+				var a = colliders[i];
+				foreach (var b in colliders.Skip(i + 1).Where(c => (a.isTrigger || c.isTrigger) && c.gameObject != a.gameObject)) {
 					float dx = a.transform.position.x - b.transform.position.x, dy = a.transform.position.y - b.transform.position.y;
 					if (dx * dx + dy * dy >= (a.radius + b.radius) * (a.radius + b.radius)) continue;
 					now.Add((a, b));

@@ -25,7 +25,7 @@ public class ThrowTomato : MonoBehaviour {
 		}
 
 		// instantiate and shoot tomato from tomatoPosition towards throwDirection
-		GameObject tomato = Instantiate (tomatoObject, tomatoPosition, Quaternion.identity) as GameObject;
+		GameObject tomato = Instantiate (tomatoObject, tomatoPosition, Quaternion.identity);
 		Rigidbody2D tomatoRb2d = tomato.GetComponent<Rigidbody2D>();
 		// Normalised so speed is tomatoLaunchSpeed whatever the distance; a target at the
 		// thrower's own position gives a zero vector and the tomato does not move.

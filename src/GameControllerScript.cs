@@ -15,11 +15,11 @@ public class GameControllerScript : MonoBehaviour {
 	/// <summary>
 	/// True while the intro story is shown; only the first Jump press ends it.
 	/// </summary>
-	private bool historyText = true;
+	private bool showingStory = true;
 
 	private void Start () {
 		relievedSouls = 0;		
-		historyText = true;
+		showingStory = true;
 
 		// story text for game beginning
 		storyText.enabled = true;
@@ -35,8 +35,8 @@ public class GameControllerScript : MonoBehaviour {
 	}
 	
 	private void Update () {
-		if (Input.GetButtonDown("Jump") && historyText) {
-			historyText = false;
+		if (Input.GetButtonDown("Jump") && showingStory) {
+			showingStory = false;
 			// disable text and enable player
 			storyText.enabled = false;
 			pressStartText.enabled = false;
